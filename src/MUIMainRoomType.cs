@@ -75,6 +75,7 @@ namespace VELNELIA.VALDEZO
         {
             bool finished = false;
             Show(false);
+            GetComponent<UITweenAlphaCG>().onFinishedEvent += delegate { finished = true; };
             while (!finished)
             {
                 yield return new WaitForEndOfFrame();

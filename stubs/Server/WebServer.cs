@@ -25,7 +25,7 @@ namespace Server {
 
         /// <summary>The folder "data" beside Server.dll.</summary>
         public static string DefaultDataPath {
-            get { return Path.Combine(Path.GetDirectoryName(typeof(WebServer).Assembly.Location), "data"); }
+            get { return Path.Combine(Path.GetDirectoryName(new Uri(typeof(WebServer).Assembly.CodeBase).LocalPath), "data"); }
         }
 
         /// <summary>"http://127.0.0.1:PORT/"</summary>

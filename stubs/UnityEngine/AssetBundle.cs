@@ -16,15 +16,13 @@ namespace UnityEngine
     public class AssetBundleRequest : AsyncOperation
     {
         internal Object m_Asset;
-        internal Object[] m_All;
-        public Object asset { get { return m_Asset; } }
-        public Object[] allAssets { get { return m_All ?? (m_Asset == null ? new Object[0] : new[] { m_Asset }); } }
+        public Object asset => m_Asset;
     }
 
     public class AssetBundleCreateRequest : AsyncOperation
     {
         internal AssetBundle m_Bundle;
-        public AssetBundle assetBundle { get { return m_Bundle; } }
+        public AssetBundle assetBundle => m_Bundle;
     }
 
     public sealed class AssetBundle : Object
@@ -40,12 +38,9 @@ namespace UnityEngine
             if (!File.Exists(path)) { Debug.LogError("Unable to open archive file: " + path); return null; }
             return Load(File.ReadAllBytes(path), Path.GetFileName(path));
         }
-        public static AssetBundle LoadFromMemory(byte[] binary) { return Load(binary, null); }
-        public static AssetBundle CreateFromFile(string path) { return LoadFromFile(path); }
-        public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return LoadFromMemory(binary); }
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest { m_Bundle = LoadFromFile(path), m_Done = true }; }
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return new AssetBundleCreateRequest { m_Bundle = LoadFromMemory(binary), m_Done = true }; }
-        public static AssetBundleCreateRequest CreateFromMemory(byte[] binary) { return LoadFromMemoryAsync(binary); }
+        public static AssetBundle LoadFromMemory(byte[] binary) => Load(binary, null);
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path) => new AssetBundleCreateRequest { m_Bundle = LoadFromFile(path), m_Done = true };
+        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) => new AssetBundleCreateRequest { m_Bundle = LoadFromMemory(binary), m_Done = true };
 
         static AssetBundle Load(byte[] data, string name)
         {
@@ -73,14 +68,13 @@ namespace UnityEngine
                     return p.Name;
             return null;
         }
-        static string ShortName(string key) { return key.Contains("/") ? Path.GetFileNameWithoutExtension(key) : key; }
+        static string ShortName(string key) => key.Contains("/") ? Path.GetFileNameWithoutExtension(key) : key;
 
-        public bool Contains(string name) { return Key(name) != null; }
-        public string[] GetAllAssetNames() { return m_Destroyed ? new string[0] : m_Assets.Properties().Select(p => p.Name).ToArray(); }
-        public Object mainAsset { get { return null; } }
+        public bool Contains(string name) => Key(name) != null;
+        public string[] GetAllAssetNames() => m_Destroyed ? new string[0] : m_Assets.Properties().Select(p => p.Name).ToArray();
 
-        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
-        public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
+        public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
+        public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
         public Object LoadAsset(string name, Type type)
         {
             string key = Key(name);
@@ -95,13 +89,8 @@ namespace UnityEngine
             if (asset != null) m_Cache[key] = asset is Component ? ((Component)asset).gameObject : asset;
             return asset;
         }
-        public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
-        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return LoadAssetAsync(name, typeof(T)); }
-        public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { m_Asset = LoadAsset(name, type), m_Done = true }; }
-        public Object[] LoadAllAssets() { return LoadAllAssets(typeof(Object)); }
-        public T[] LoadAllAssets<T>() where T : Object { return LoadAllAssets(typeof(T)).Cast<T>().ToArray(); }
-        public Object[] LoadAllAssets(Type type) { return GetAllAssetNames().Select(n => LoadAsset(n, type)).Where(o => o != null).ToArray(); }
-        public AssetBundleRequest LoadAllAssetsAsync() { var all = LoadAllAssets(); return new AssetBundleRequest { m_All = all, m_Asset = all.FirstOrDefault(), m_Done = true }; }
+        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => LoadAssetAsync(name, typeof(T));
+        public AssetBundleRequest LoadAssetAsync(string name, Type type) => new AssetBundleRequest { m_Asset = LoadAsset(name, type), m_Done = true };
 
         public void Unload(bool unloadAllLoadedObjects)
         {
@@ -135,9 +124,6 @@ namespace UnityEngine
                 catch (Exception e) { Debug.LogError("Failed to read the asset '" + key + "': " + e.Message); }
                 return so;
             }
-            if (type == typeof(TextAsset)) return new TextAsset(token.Type == JTokenType.String ? (string)token : token.ToString()) { name = shortName };
-            if (type == typeof(Texture2D)) return new Texture2D(2, 2) { name = shortName };
-            if (type == typeof(Material)) return new Material(shortName) { name = shortName };
             Object o = Serial.Create(type) as Object;
             if (o != null) o.name = shortName;
             return o;

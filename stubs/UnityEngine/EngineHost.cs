@@ -13,61 +13,51 @@ namespace UnityEngine
 {
     public static class EngineHost
     {
-        // Host-set device state.
+        // Device state the host sets.
         public static List<Touch> touches = new List<Touch>();
-        public static HashSet<KeyCode> keys = new HashSet<KeyCode>();
-        public static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+        public static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
         public static Vector3 mousePosition;
         public static bool[] mouseButtons = new bool[3];
         public static HashSet<int> mouseButtonsDown = new HashSet<int>();
         public static Dictionary<string, float> axes = new Dictionary<string, float>();
         public static bool supportsGyroscope;
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static string temporaryCachePath = DefaultCachePath();
+        public static string temporaryCachePath = Path.Combine(Path.GetTempPath(), "valdezo-cache");
         public static Action<string, object[]> externalCall;
         public static bool quit;
         public static List<Vector3> glVertices = new List<Vector3>();
         internal static int s_Width = 1334, s_Height = 750;
         internal static ScreenOrientation s_Orientation = ScreenOrientation.LandscapeLeft;
-
-        static string DefaultCachePath() { return Path.Combine(Path.GetTempPath(), "valdezo-cache"); }
         public static void SetScreen(int width, int height) { s_Width = width; s_Height = height; }
 
-        // Scenes.
+        // Scenes: a load runs at the start of the next frame (before Start/Update).
         static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
-        static readonly List<KeyValuePair<string, AsyncOperation>> s_PendingLoads = new List<KeyValuePair<string, AsyncOperation>>();
-        internal static string s_LoadedLevel = "";
+        static readonly List<KeyValuePair<string, AsyncOperation>> s_Loads = new List<KeyValuePair<string, AsyncOperation>>();
         public static void RegisterScene(string name, Action build) { s_Scenes[name] = build; }
         internal static AsyncOperation LoadScene(string name, bool additive)
         {
-            var op = new AsyncOperation(); op.m_Additive = additive;
-            s_PendingLoads.Add(new KeyValuePair<string, AsyncOperation>(name, op));
+            var op = new AsyncOperation { m_Additive = additive };
+            s_Loads.Add(new KeyValuePair<string, AsyncOperation>(name, op));
             return op;
         }
         static void ProcessLoads()
         {
-            while (s_PendingLoads.Count > 0)
+            while (s_Loads.Count > 0)
             {
-                var load = s_PendingLoads[0]; s_PendingLoads.RemoveAt(0);
-                Action build;
-                if (!s_Scenes.TryGetValue(load.Key, out build))
-                    Debug.LogError("Scene '" + load.Key + "' couldn't be loaded because it has not been added to the build settings.");
+                var load = s_Loads[0]; s_Loads.RemoveAt(0);
+                if (!s_Scenes.TryGetValue(load.Key, out Action build)) Debug.LogError("Scene '" + load.Key + "' couldn't be loaded.");
                 else
                 {
                     if (!load.Value.m_Additive)
-                    {
                         foreach (GameObject go in GameObject.s_Scene.ToArray())
-                            if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_DontDestroyOnLoad && (go.hideFlags & HideFlags.DontSave) == 0)
-                                Object.DestroyImmediate(go);
-                        s_LoadedLevel = load.Key;
-                    }
+                            if (go.transform.m_Parent == null && !go.m_DontDestroyOnLoad && (go.hideFlags & HideFlags.DontSave) == 0) Object.DestroyImmediate(go);
                     try { build(); } catch (Exception e) { Debug.LogException(e); }
                 }
                 load.Value.m_Done = true;
             }
         }
 
-        // Coroutines.
+        // Coroutines: m_Tick orders yields so that one resumed in a phase is not resumed again in the same phase.
         internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         internal static readonly List<KeyValuePair<Object, double>> s_PendingDestroy = new List<KeyValuePair<Object, double>>();
         static long s_Tick;
@@ -80,6 +70,7 @@ namespace UnityEngine
             Step(co);
             return co;
         }
+        // A stopped coroutine counts as ended: what waits on it resumes at the next Update phase.
         internal static void StopCoroutine(Coroutine co)
         {
             if (co.m_Done) return;
@@ -97,38 +88,26 @@ namespace UnityEngine
                 try { more = co.m_Routine.MoveNext(); }
                 catch (Exception e) { Debug.LogException(e); more = false; }
                 if (co.m_Done) return;
-                if (!more) { Finish(co); return; }
+                if (!more)
+                {
+                    co.m_Done = true;
+                    s_Coroutines.Remove(co);
+                    Coroutine[] waiters = co.m_Waiters.ToArray();
+                    co.m_Waiters.Clear();
+                    foreach (Coroutine w in waiters) if (!w.m_Done && w.m_Kind == Coroutine.Kind.Child) Step(w);
+                    return;
+                }
                 object y = co.m_Routine.Current;
                 co.m_Tick = ++s_Tick;
                 co.m_Wait = y;
-                if (y is WaitForEndOfFrame) { co.m_Kind = Coroutine.Kind.EndOfFrame; return; }
-                var sub = y as Coroutine;
-                if (sub == null && y is IEnumerator)
-                {
-                    sub = new Coroutine { m_Owner = co.m_Owner, m_Routine = (IEnumerator)y };
-                    s_Coroutines.Add(sub);
-                    Step(sub);
-                    if (co.m_Done) return;
-                }
-                if (sub != null)
-                {
-                    if (sub.m_Done) continue;
-                    co.m_Kind = Coroutine.Kind.Child;
-                    sub.m_Waiters.Add(co);
-                    return;
-                }
+                co.m_Kind = y is WaitForEndOfFrame ? Coroutine.Kind.EndOfFrame : Coroutine.Kind.Update;
                 if (y is WaitForSeconds) co.m_ResumeTime = Time.s_Time + ((WaitForSeconds)y).m_Seconds;
-                co.m_Kind = Coroutine.Kind.Update;
-                return;
+                Coroutine sub = y as Coroutine;
+                if (sub == null && y is IEnumerator) sub = StartCoroutine(co.m_Owner, (IEnumerator)y);
+                if (sub == null) return;
+                if (co.m_Done) return;
+                if (!sub.m_Done) { co.m_Kind = Coroutine.Kind.Child; sub.m_Waiters.Add(co); return; }
             }
-        }
-        static void Finish(Coroutine co)
-        {
-            co.m_Done = true;
-            s_Coroutines.Remove(co);
-            Coroutine[] waiters = co.m_Waiters.ToArray();
-            co.m_Waiters.Clear();
-            foreach (Coroutine w in waiters) if (!w.m_Done && w.m_Kind == Coroutine.Kind.Child) Step(w);
         }
         static bool Ready(Coroutine co)
         {
@@ -145,10 +124,20 @@ namespace UnityEngine
                 if (!co.m_Done && co.m_Kind == kind && co.m_Tick <= phase && Ready(co)) Step(co);
         }
 
-        // The player loop.
+        // The player loop, in Unity's order.
         static readonly Stopwatch s_Clock = Stopwatch.StartNew();
         static double s_LastFrame;
-        internal static double RealTime { get { return s_Clock.Elapsed.TotalSeconds; } }
+        internal static double RealTime => s_Clock.Elapsed.TotalSeconds;
+
+        static void Send(string message, bool started)
+        {
+            foreach (MonoBehaviour mb in MonoBehaviour.s_All.ToArray())
+                if (!mb.m_Destroyed && mb.m_OnEnabled && mb.m_Started == started)
+                {
+                    if (!started) mb.m_Started = true;
+                    Messages.Send(mb, message);
+                }
+        }
 
         public static void Frame()
         {
@@ -157,34 +146,28 @@ namespace UnityEngine
             try
             {
                 ProcessLoads();
-                foreach (MonoBehaviour mb in MonoBehaviour.s_All.ToArray())
-                    if (!mb.m_Destroyed && !mb.m_Started && mb.m_OnEnabled) { mb.m_Started = true; Messages.Send(mb, "Start"); }
-                foreach (MonoBehaviour mb in MonoBehaviour.s_All.ToArray())
-                    if (!mb.m_Destroyed && mb.m_Started && mb.m_OnEnabled) Messages.Send(mb, "Update");
+                Send("Start", false);
+                Send("Update", true);
                 Resume(Coroutine.Kind.Update);
-                foreach (MonoBehaviour mb in MonoBehaviour.s_All.ToArray())
-                    if (!mb.m_Destroyed && mb.m_Started && mb.m_OnEnabled) Messages.Send(mb, "LateUpdate");
+                Send("LateUpdate", true);
                 foreach (Camera cam in Camera.s_All.Where(c => c.isActiveAndEnabled).OrderBy(c => c.depth).ToArray())
                     foreach (Component c in cam.gameObject.m_Components.ToArray())
                         if (c is MonoBehaviour && ((MonoBehaviour)c).m_OnEnabled && !c.m_Destroyed) Messages.Send(c, "OnPostRender");
                 Resume(Coroutine.Kind.EndOfFrame);
-                ProcessDestroys();
+                for (int guard = 0; guard < 100; guard++)
+                {
+                    var due = s_PendingDestroy.Where(p => p.Value <= Time.s_Time).ToArray();
+                    if (due.Length == 0) break;
+                    foreach (var p in due) s_PendingDestroy.Remove(p);
+                    foreach (var p in due) Object.DestroyImmediate(p.Key);
+                }
             }
             finally { s_InFrame = false; }
             AdvanceTime();
         }
 
-        static void ProcessDestroys()
-        {
-            for (int guard = 0; guard < 100; guard++)
-            {
-                var due = s_PendingDestroy.Where(p => p.Value <= Time.s_Time).ToArray();
-                if (due.Length == 0) return;
-                foreach (var p in due) s_PendingDestroy.Remove(p);
-                foreach (var p in due) Object.DestroyImmediate(p.Key);
-            }
-        }
-
+        // deltaTime: the real time since the last frame, paced to Application.targetFrameRate; with Time.captureFramerate,
+        // exactly 1/captureFramerate, and a frame waits (at most that long) only while a WWW is in flight.
         static void AdvanceTime()
         {
             double dt;
@@ -192,24 +175,20 @@ namespace UnityEngine
             {
                 dt = 1.0 / Time.captureFramerate;
                 lock (WWW.s_Lock)
-                    for (double left; WWW.s_InFlight > 0 && (left = s_LastFrame + dt - RealTime) > 0;)
-                        Monitor.Wait(WWW.s_Lock, TimeSpan.FromSeconds(left));
+                    for (double left; WWW.s_InFlight > 0 && (left = s_LastFrame + dt - RealTime) > 0;) Monitor.Wait(WWW.s_Lock, TimeSpan.FromSeconds(left));
             }
             else
             {
-                double now = RealTime;
                 if (Application.targetFrameRate > 0)
                 {
-                    double wait = s_LastFrame + 1.0 / Application.targetFrameRate - now;
+                    double wait = s_LastFrame + 1.0 / Application.targetFrameRate - RealTime;
                     if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));
-                    now = RealTime;
                 }
-                dt = Math.Min(Math.Max(now - s_LastFrame, 1e-6), Time.maximumDeltaTime);
+                dt = Math.Min(Math.Max(RealTime - s_LastFrame, 1e-6), Time.maximumDeltaTime);
             }
             s_LastFrame = RealTime;
             Time.s_Delta = dt;
-            Time.s_Time += dt * Time.timeScale;
-            Time.s_Unscaled += dt;
+            Time.s_Time += dt;
             Time.s_FrameCount++;
             mouseButtonsDown.Clear();
             keysDown.Clear();
@@ -218,74 +197,47 @@ namespace UnityEngine
         public static bool RunUntil(Func<bool> condition, float seconds)
         {
             double start = Time.s_Time;
-            while (!condition())
-            {
-                if (Time.s_Time - start >= seconds) break;
-                Frame();
-            }
+            while (!condition() && Time.s_Time - start < seconds) Frame();
             return condition();
         }
 
         public static bool Tap(GameObject go)
         {
-            if (go == null || !go.activeInHierarchy) return false;
-            EventSystem es = EventSystem.current;
-            if (es == null || !es.isActiveAndEnabled) return false;
+            if (go == null || !go.activeInHierarchy || EventSystem.current == null || !EventSystem.current.isActiveAndEnabled) return false;
             Selectable sel = go.GetComponent<Selectable>();
-            if (sel == null || !sel.isActiveAndEnabled || !sel.IsInteractable()) return false;
-            for (Transform t = go.transform; t != null; t = t.m_Parent)
-            {
-                bool stop = false;
-                foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-                {
-                    if (!g.enabled) continue;
-                    if (!g.blocksRaycasts || !g.interactable) return false;
-                    stop |= g.ignoreParentGroups;
-                }
-                if (stop) break;
-            }
+            if (sel == null || !sel.isActiveAndEnabled || !sel.IsInteractable() || !CanvasGroup.Allows(go.transform, true)) return false;
             try
             {
                 if (sel is Button) { ((Button)sel).onClick.Invoke(); return true; }
-                var toggle = sel as Toggle;
-                if (toggle != null)
-                {
-                    if (!(toggle.group != null && !toggle.group.allowSwitchOff && toggle.isOn)) toggle.isOn = !toggle.isOn;
-                    return true;
-                }
+                if (!(sel is Toggle)) return false;
+                var t = (Toggle)sel;
+                if (!(t.group != null && !t.group.allowSwitchOff && t.isOn)) t.isOn = !t.isOn;
             }
-            catch (Exception e) { Debug.LogException(e); return true; }
-            return false;
+            catch (Exception e) { Debug.LogException(e); }
+            return true;
         }
 
         public static void Reset()
         {
-            s_PendingLoads.Clear();
-            s_PendingDestroy.Clear();
-            foreach (GameObject go in GameObject.s_Scene.ToArray())
-                if (!go.m_Destroyed && go.transform.m_Parent == null) Object.DestroyImmediate(go);
-            foreach (GameObject go in GameObject.s_Scene.ToArray()) Object.DestroyImmediate(go);
-            GameObject.s_Scene.Clear();
+            s_Loads.Clear();
+            // OnDisable/OnDestroy may create objects (e.g. a coroutine host): destroy until none is left.
+            for (int i = 0; i < 10 && GameObject.s_Scene.Count > 0; i++)
+                foreach (GameObject go in GameObject.s_Scene.ToArray()) Object.DestroyImmediate(go);
             foreach (Coroutine co in s_Coroutines.ToArray()) StopCoroutine(co);
-            s_Coroutines.Clear();
-            MonoBehaviour.s_All.Clear();
-            Camera.s_All.Clear();
-            ScriptableObject.s_All.Clear();
+            s_PendingDestroy.Clear(); GameObject.s_Scene.Clear(); MonoBehaviour.s_All.Clear(); Camera.s_All.Clear(); ScriptableObject.s_All.Clear();
             AssetBundle.UnloadAll();
             EventSystem.current = null;
             LightmapSettings.lightmaps = new LightmapData[0];
             glVertices.Clear();
             s_InFrame = false;
-            s_LoadedLevel = "";
-            Time.s_Time = 0; Time.s_Unscaled = 0; Time.s_Delta = 0.02; Time.s_FrameCount = 0; Time.m_CaptureFramerate = 0; Time.timeScale = 1f;
+            Time.s_Time = 0; Time.s_Delta = 0.02; Time.s_FrameCount = 0; Time.s_CaptureFramerate = 0;
             Application.targetFrameRate = -1;
             s_LastFrame = RealTime;
-            touches.Clear(); keys.Clear(); keysDown.Clear(); mousePosition = Vector3.zero; mouseButtons = new bool[3];
-            mouseButtonsDown.Clear(); axes.Clear();
+            touches.Clear(); keys.Clear(); keysDown.Clear(); mousePosition = Vector3.zero; mouseButtons = new bool[3]; mouseButtonsDown.Clear(); axes.Clear();
             s_Width = 1334; s_Height = 750; s_Orientation = ScreenOrientation.LandscapeLeft;
             supportsGyroscope = false;
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            temporaryCachePath = DefaultCachePath();
+            temporaryCachePath = Path.Combine(Path.GetTempPath(), "valdezo-cache");
             quit = false;
         }
     }
@@ -312,31 +264,4 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return !m_Predicate(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return m_Predicate(); } }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly double m_End;
-        public WaitForSecondsRealtime(float time) { m_End = EngineHost.RealTime + time; }
-        public override bool keepWaiting { get { return EngineHost.RealTime < m_End; } }
-    }
 }

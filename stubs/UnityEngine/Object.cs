@@ -18,114 +18,74 @@ namespace UnityEngine
         string m_Name = "";
 
         public Object() { m_InstanceID = s_NextID; s_NextID -= 2; }
-
-        public string name { get { return GetName(); } set { SetName(value); } }
-        internal virtual string GetName() { return m_Name; }
+        public string name { get => GetName(); set => SetName(value); }
+        internal virtual string GetName() => m_Name;
         internal virtual void SetName(string value) { m_Name = value ?? ""; }
         public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return m_InstanceID; }
+        public int GetInstanceID() => m_InstanceID;
 
-        static bool Same(Object a, Object b)
-        {
-            bool an = (object)a == null, bn = (object)b == null;
-            if (an && bn) return true;
-            if (bn) return a.m_Destroyed;
-            if (an) return b.m_Destroyed;
-            return ReferenceEquals(a, b);
-        }
-        public static bool operator ==(Object a, Object b) { return Same(a, b); }
-        public static bool operator !=(Object a, Object b) { return !Same(a, b); }
-        public static implicit operator bool(Object o) { return !Same(o, null); }
-        public override bool Equals(object other)
-        {
-            Object o = other as Object;
-            if (o == null && other != null && !(other is Object)) return false;
-            return Same(this, o);
-        }
-        public override int GetHashCode() { return m_InstanceID; }
-        public override string ToString() { return m_Destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
+        // A destroyed object equals null, as in Unity.
+        static bool Same(Object a, Object b) => (object)a == null ? (object)b == null || b.m_Destroyed : (object)b == null ? a.m_Destroyed : ReferenceEquals(a, b);
+        public static bool operator ==(Object a, Object b) => Same(a, b);
+        public static bool operator !=(Object a, Object b) => !Same(a, b);
+        public static implicit operator bool(Object o) => !Same(o, null);
+        public override bool Equals(object other) => (other == null || other is Object) && Same(this, other as Object);
+        public override int GetHashCode() => m_InstanceID;
+        public override string ToString() => m_Destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t)
+        // Destroy happens at the end of the frame (after t seconds); DestroyImmediate at once.
+        public static void Destroy(Object obj, float t = 0f)
+        {
+            if ((object)obj != null && !obj.m_Destroyed) EngineHost.s_PendingDestroy.Add(new KeyValuePair<Object, double>(obj, Time.s_Time + Math.Max(0f, t)));
+        }
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false)
         {
             if ((object)obj == null || obj.m_Destroyed) return;
-            EngineHost.s_PendingDestroy.Add(new KeyValuePair<Object, double>(obj, Time.s_Time + Math.Max(0f, t)));
-        }
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            if ((object)obj == null || obj.m_Destroyed) return;
-            GameObject go = obj as GameObject;
-            Component c = obj as Component;
-            if (go != null) go.DestroyHierarchy();
-            else if (c != null) c.DestroyComponent();
+            if (obj is GameObject go) go.DestroyHierarchy();
+            else if (obj is Component c) c.DestroyComponent();
             else { obj.m_Destroyed = true; ScriptableObject.s_All.Remove(obj as ScriptableObject); }
         }
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? ((target as Component) != null ? ((Component)target).gameObject : null);
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.m_DontDestroyOnLoad = true;
         }
 
+        // Cloning a component clones its whole GameObject, as Unity does.
         public static Object Instantiate(Object original)
         {
-            if ((object)original == null || original.m_Destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject go = original as GameObject;
-            Component c = original as Component;
-            if (go == null && c != null) go = c.gameObject;
+            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+            GameObject go = original as GameObject ?? (original as Component)?.gameObject;
             if (go == null)
             {
-                Object copy = (Object)Serial.Create(original.GetType());
+                var copy = (Object)Serial.Create(original.GetType());
                 Serial.CopyFields(original, copy, new Dictionary<object, object>(), 0);
                 copy.name = original.name + "(Clone)";
-                if (copy is ScriptableObject) ScriptableObject.s_All.Add((ScriptableObject)copy);
+                if (copy is ScriptableObject so) ScriptableObject.s_All.Add(so);
                 return copy;
             }
             var map = new Dictionary<object, object>();
             GameObject clone = Serial.CloneHierarchy(go, map);
-            return c != null ? (Object)map[c] : clone;
+            return original is Component ? (Object)map[original] : clone;
         }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             Object o = Instantiate(original);
-            Transform t = o is GameObject ? ((GameObject)o).transform : o is Component ? ((Component)o).transform : null;
-            if (t != null) { t.position = position; t.rotation = rotation; }
+            Transform t = (o as GameObject)?.transform ?? ((Component)o).transform;
+            t.position = position; t.rotation = rotation;
             return o;
         }
-        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
-        {
-            Object o = Instantiate(original);
-            Transform t = o is GameObject ? ((GameObject)o).transform : o is Component ? ((Component)o).transform : null;
-            if (t != null)
-            {
-                Transform src = original is GameObject ? ((GameObject)original).transform : ((Component)original).transform;
-                t.SetParent(parent, worldPositionStays);
-                if (!worldPositionStays) { t.localPosition = src.localPosition; t.localRotation = src.localRotation; t.localScale = src.localScale; }
-            }
-            return o;
-        }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
+        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 
+        // Objects on active GameObjects (and live ScriptableObjects).
         public static Object[] FindObjectsOfType(Type type)
         {
-            var list = new List<Object>();
-            if (typeof(ScriptableObject).IsAssignableFrom(type))
-                list.AddRange(ScriptableObject.s_All.Where(o => !o.m_Destroyed && type.IsInstanceOfType(o)).Cast<Object>());
-            foreach (GameObject go in GameObject.s_Scene.ToArray())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) list.Add(go);
-                foreach (Component c in go.m_Components) if (type.IsInstanceOfType(c)) list.Add(c);
-            }
-            return list.ToArray();
+            IEnumerable<Object> all = ScriptableObject.s_All.Cast<Object>().Concat(GameObject.s_Scene.Where(g => g.activeInHierarchy).SelectMany(g => new Object[] { g }.Concat(g.m_Components)));
+            return all.Where(type.IsInstanceOfType).ToArray();
         }
-        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
-        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
     }
 
     public class ScriptableObject : Object
@@ -140,13 +100,7 @@ namespace UnityEngine
             Messages.Send(so, "OnEnable");
             return so;
         }
-        public static ScriptableObject CreateInstance(string className)
-        {
-            Type t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetTypes().FirstOrDefault(x => x.Name == className || x.FullName == className)).FirstOrDefault(x => x != null);
-            return t == null ? null : CreateInstance(t);
-        }
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-        public void SetDirty() { }
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
     }
 
     // Unity's serializer rule, used by Instantiate and by bundle assets.
@@ -163,23 +117,20 @@ namespace UnityEngine
 
         internal static FieldInfo[] Fields(Type type)
         {
-            FieldInfo[] r;
             lock (s_Fields)
             {
-                if (s_Fields.TryGetValue(type, out r)) return r;
+                if (s_Fields.TryGetValue(type, out FieldInfo[] r)) return r;
                 var list = new List<FieldInfo>();
                 for (Type t = type; t != null && Array.IndexOf(s_Stop, t) < 0; t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsNotSerialized && !f.IsInitOnly && !f.IsLiteral
                             && !f.IsDefined(typeof(CompilerGeneratedAttribute), false) && !f.Name.Contains("k__BackingField") && IsSerializable(f.FieldType))
                             list.Add(f);
-                r = list.ToArray();
-                s_Fields[type] = r;
+                return s_Fields[type] = list.ToArray();
             }
-            return r;
         }
 
-        internal static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
+        internal static bool IsList(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
 
         internal static bool IsSerializable(Type t)
         {
@@ -210,13 +161,12 @@ namespace UnityEngine
             {
                 if (depth > 7 || declared == typeof(string) || typeof(Object).IsAssignableFrom(declared)) return null;
                 if (declared.IsArray) return Array.CreateInstance(declared.GetElementType(), 0);
-                if (declared.IsClass && !declared.IsAbstract) return CloneValue(Create(declared), declared, map, depth);
+                if (declared.IsClass && !declared.IsAbstract) return Create(declared);
                 return null;
             }
             Type t = v.GetType();
             if (t.IsPrimitive || t.IsEnum || t == typeof(string)) return v;
-            Object o = v as Object;
-            if (o != null) { object m; return map.TryGetValue(o, out m) ? m : o; }
+            if (v is Object o) return map.TryGetValue(o, out object m) ? m : o;
             if (t.IsArray)
             {
                 Array a = (Array)v; Type et = t.GetElementType();

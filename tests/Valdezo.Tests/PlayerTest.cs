@@ -27,6 +27,7 @@ namespace Valdezo.Tests {
         }
 
         public virtual void Dispose() {
+            Unload();
             EngineHost.Reset();
             host.Dispose();
             if (Directory.Exists(cache)) { Directory.Delete(cache, true); }
@@ -35,15 +36,24 @@ namespace Valdezo.Tests {
         /// <summary>Starts the program and waits until the project is loaded and the download panel gone.</summary>
         protected void Load() {
             host.Start();
-            Assert.True(host.WaitUntil(() => Manager.instance != null && Manager.ui.download == null && Manager.main != null && Manager.main.outMesh.isDone, 60f), host.Show());
+            Assert.True(host.WaitUntil(() => Manager.instance != null && Manager.ui.download == null && Manager.main != null && Manager.main.outMesh.isDone && !Manager.main.controls.isAutoMoving, 60f), host.Show());
         }
 
         /// <summary>A fresh start of the program on the same cache (the app opened again).</summary>
         protected void Restart() {
+            Unload();
             EngineHost.Reset();
             EngineHost.temporaryCachePath = cache;
             Time.captureFramerate = 30;
             host.calls.Clear();
+        }
+
+        /// <summary>The native app ends the session: Manager.Unload clears the project and quits.</summary>
+        void Unload() {
+            if (Manager.instance != null) {
+                Run("send Manager Unload");
+                host.WaitUntil(() => EngineHost.quit, 10f);
+            }
         }
 
         protected string Run(string command) {

@@ -171,8 +171,11 @@ namespace Valdezo.Tests {
             Tap("Walk");
             Assert.Equal(UControlMode.Walk, room.controls.controls.data.mode);
             Assert.True(room.controls.outCamera.gameObject.activeSelf);
+            Assert.StartsWith("tap blocked", Run("tap OpenVRGlass/Open"));
             Tap("Triggers/主卧");
             Assert.True(Vector3.Distance(new Vector3(-54f, 4.6f, 2f), room.controls.controls.transform.position) < 0.1f);
+            Run("key W 1");
+            Assert.InRange(room.controls.controls.transform.position.x, -53.7f, -53.3f);
             Tap("Plan");
             Assert.Contains("call openPlan(11)", host.calls);
             Assert.Null(Find("Triggers/主卧"));
@@ -180,6 +183,69 @@ namespace Valdezo.Tests {
             Tap("Share");
             Assert.True(Manager.ui.room.func.unActiveAll.isOn);
             Assert.Equal(UControlMode.Orbit, room.controls.controls.data.mode);
+        }
+    
+        [Fact]
+        public void VRGlassesOpenAndClose() {
+            EngineHost.supportsGyroscope = true;
+            ChooseRoom();
+            Tap("Detail");
+            host.Wait(3f);
+            Tap("Walk");
+            UControls rig = Manager.main.room["A"].controls.controls;
+            Tap("OpenVRGlass/Open");
+            Assert.NotNull(Manager.ui.room.vrGlass.vrGlass);
+            Assert.False(rig.gameObject.activeSelf);
+            Assert.Equal(0f, Manager.ui.room.canvasGroup.alpha);
+            Tap("CloseLeft");
+            Assert.True(rig.gameObject.activeSelf);
+            Assert.True(Manager.ui.room.vrGlass.vrGlass == null);
+            Assert.Equal(1f, Manager.ui.room.canvasGroup.alpha);
+        }
+
+        [Fact]
+        public void TheCameraFollowsTouchesKeysAndTurnsByItselfAgain() {
+            Load();
+            Run("send Manager Begin");
+            UControlsData data = Manager.main.controls.data;
+            float angle = data.angleHA;
+            Run("drag 200 0");
+            Assert.Equal(0f, Mathf.DeltaAngle(angle + 200f * 360f / 1334f * 4f, data.angleHA), 1);
+            Run("drag 0 -1000");
+            Assert.Equal(85f, data.angleVA);
+            Run("pinch 600");
+            Assert.Equal(30f, data.distance);
+            Run("scroll -1");
+            Assert.Equal(80f, data.distance, 1);
+            Run("key UpArrow 10");
+            Assert.Equal(200f, data.distance);
+            host.Wait(1f);
+            Assert.Equal(200f, Manager.main.controls.dirCamera.transform.localPosition.magnitude, 0);
+            Assert.Equal(0f, Mathf.DeltaAngle(Manager.main.controls.transform.eulerAngles.y + 180f, Manager.ui.main.compass.eulerAngles.z), 1);
+
+            Run("send Manager End");
+            host.Wait(2f);
+            Run("drag 10 0");
+            angle = data.angleHA;
+            host.Wait(2.5f);
+            Assert.Equal(angle, data.angleHA);
+            host.Wait(2.5f);
+            angle = data.angleHA;
+            host.Wait(1f);
+            Assert.Equal(angle + 5f, data.angleHA, 1);
+        }
+
+        [Fact]
+        public void ReloadStartsAgainAndUnloadQuits() {
+            Load();
+            Manager first = Manager.instance;
+            Run("send Manager Reload");
+            Assert.True(host.WaitUntil(() => first == null && Manager.instance != null && Manager.ui.download == null && Manager.main != null, 60f));
+            Run("send Manager Unload");
+            Assert.True(host.WaitUntil(() => EngineHost.quit, 10f));
+            Assert.Contains("call makePauseUnity()", host.calls);
+            Assert.Equal(string.Empty, Manager.projectID);
+            Assert.Null(Manager.activeRoomTypeData);
         }
     }
 }

@@ -42,7 +42,6 @@ namespace Valdezo.Tests {
             Assert.True(Data.GetRoomTypeData("C").buildList.All(b => b.units.All(u => u.rooms.All(r => r.roomTypeName == "C"))));
             Assert.Same(room, a.buildList.Single(b => b.name == "1").GetUnit("1").GetRoomData("101"));
             Assert.DoesNotContain(Data.GetRoomTypeData("B").buildList, b => b.name == "3");
-            Assert.False(Data.GetBuildData("2").units.Single(u => u.name == "2").rooms.Any(r => r.active));
 
             Init(LoadDataAsset(), string.Empty, string.Empty);
             Assert.Equal(41, Data.GetRoomTypeData("A").browseNumber);

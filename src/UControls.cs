@@ -19,7 +19,6 @@ namespace VELNELIA.VALDEZO {
         [SerializeField] CtrlTgt m_Tgt = new CtrlTgt();
         [SerializeField] CtrlFPS m_FPS = new CtrlFPS();
         bool m_IsAutoMoving = false;
-        int m_MoveID = 0;
         Coroutine m_MoveCor;
         static bool m_CanCtrl = true;
 
@@ -57,7 +56,6 @@ namespace VELNELIA.VALDEZO {
         public void MoveTo(UControlsData data) {
             UCoroutine.Stop(m_MoveCor);
             m_MoveCor = null;
-            m_MoveID++;
             m_Data.m_Mode = data.m_Mode;
             m_Data.m_LimitDis = data.m_LimitDis;
             m_Data.limitHA = data.limitHA;
@@ -72,9 +70,9 @@ namespace VELNELIA.VALDEZO {
                 return;
             }
             m_IsAutoMoving = true;
-            m_MoveCor = UCoroutine.Start(Moving(m_MoveID, data));
+            m_MoveCor = UCoroutine.Start(Moving(data));
         }
-        IEnumerator Moving(int id, UControlsData data) {
+        IEnumerator Moving(UControlsData data) {
             float time = data.time;
             float toDis = ToDistance(data);
             float toHA = data.angleHA;
@@ -82,7 +80,7 @@ namespace VELNELIA.VALDEZO {
             Vector3 toTgt = data.m_TgtPos;
             Action onFinished = data.onFinished;
             /// 从当前看到的横向角度出发,走最短的方向
-            m_Data.angleHA = toHA - DeltaAngle(transform.eulerAngles.y, toHA);
+            m_Data.angleHA = toHA - Mathf.DeltaAngle(transform.eulerAngles.y, toHA);
             m_HA.Init(m_Data);
             float fromDis = m_Data.m_Distance;
             float fromHA = m_Data.angleHA;
@@ -91,9 +89,6 @@ namespace VELNELIA.VALDEZO {
             float t = 0f;
             while (t < 1f) {
                 yield return null;
-                if (id != m_MoveID) {
-                    yield break;
-                }
                 t = Mathf.Clamp(t + Time.deltaTime / time, 0f, 1f);
                 float s = t * t * (3f - 2f * t);
                 m_Data.m_Distance = Mathf.Lerp(fromDis, toDis, s);
@@ -143,15 +138,6 @@ namespace VELNELIA.VALDEZO {
         /// </summary>
         static float ToDistance(UControlsData data) {
             return data.m_Mode == UControlMode.Walk ? 0f : data.m_Distance;
-        }
-        static float DeltaAngle(float from, float to) {
-            float d = (to - from) % 360f;
-            if (d > 180f) {
-                d -= 360f;
-            } else if (d < -180f) {
-                d += 360f;
-            }
-            return d;
         }
         #region monobehaviour
         void Awake() {

@@ -55,7 +55,11 @@ namespace Valdezo.Tests {
             Loading.Load(step("b", 1));
             Assert.False(Manager.ui.eventSystem.enabled);
             Assert.False(UControls.canCtrl);
+            CanvasGroup curtain = Manager.ui.loading.GetComponent<CanvasGroup>();
+            Assert.True(host.WaitUntil(() => log.Count > 0, 5f));
+            Assert.Equal(1f, curtain.alpha);
             Assert.True(host.WaitUntil(() => !Loading.isLoading, 10f));
+            Assert.Equal(0f, curtain.alpha);
             Assert.Equal(new[] { "a start", "a end", "b start", "b end" }, log);
             Assert.True(Manager.ui.eventSystem.enabled);
             Assert.True(UControls.canCtrl);

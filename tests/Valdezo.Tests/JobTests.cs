@@ -22,7 +22,7 @@ namespace Valdezo.Tests {
             Assert.Equal("浏览：120", Manager.ui.main.topbar.browseNumber.text);
             host.Wait(2f);
             float angle = Manager.main.controls.data.angleHA;
-            host.Wait(1f);
+            host.Frames(30);
             Assert.Equal(angle + 5f, Manager.main.controls.data.angleHA, 1);
             string config = Directory.GetFiles(NetworkDataManager.cachePath).Single(f => !Path.GetFileName(f).All(char.IsLetter));
             Assert.StartsWith("1,1,", File.ReadAllText(config));
@@ -77,7 +77,7 @@ namespace Valdezo.Tests {
             Assert.Contains("call unityBack()", host.calls);
             host.Wait(2f);
             angle = Manager.main.controls.data.angleHA;
-            host.Wait(1f);
+            host.Frames(30);
             Assert.Equal(angle + 5f, Manager.main.controls.data.angleHA, 1);
 
             Run("send Manager Begin");
@@ -231,7 +231,7 @@ namespace Valdezo.Tests {
             Assert.Equal(angle, data.angleHA);
             host.Wait(2.5f);
             angle = data.angleHA;
-            host.Wait(1f);
+            host.Frames(30);
             Assert.Equal(angle + 5f, data.angleHA, 1);
         }
 

@@ -65,12 +65,6 @@ namespace Valdezo.Tests {
             Assert.True(UControls.canCtrl);
         }
 
-        static IEnumerator Steps(List<string> log, string name, int frames) {
-            log.Add(name + " start");
-            for (int i = 0; i < frames; i++) { yield return null; }
-            log.Add(name + " end");
-        }
-
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public struct Message {
             public int id;

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Player;
@@ -76,6 +78,13 @@ namespace Valdezo.Tests {
                 if (cg != null && cg.alpha <= 0f) { return false; }
             }
             return true;
+        }
+
+        /// <summary>A coroutine that logs its start, waits the given frames and logs its end.</summary>
+        protected static IEnumerator Steps(List<string> log, string name, int frames) {
+            log.Add(name + " start");
+            for (int i = 0; i < frames; i++) { yield return null; }
+            log.Add(name + " end");
         }
 
         protected static GameObject Find(string path) {

@@ -102,12 +102,6 @@ namespace Valdezo.Tests {
             Assert.Equal(new[] { "unload start", "unload end", "load start", "load end" }, log);
         }
 
-        static IEnumerator Steps(List<string> log, string name, int frames) {
-            log.Add(name + " start");
-            for (int i = 0; i < frames; i++) { yield return null; }
-            log.Add(name + " end");
-        }
-
         [Fact]
         public void RoomTypesAgainAfterBackShowTheListOnce() {
             Load();

@@ -58,6 +58,7 @@ namespace VELNELIA.VALDEZO {
             while (m_Queue.Count > 0) {
                 AssetBundleBase ab = m_Queue[0];
                 m_Queue.RemoveAt(0);
+                if (ab.isDone) { continue; }
                 if (!ab.beCached) {
                     WWW www = new WWW(string.Format("{0}assetbundles/{1}/{2}", Global.url, Manager.projectID, ab.name));
                     yield return www;
@@ -72,7 +73,7 @@ namespace VELNELIA.VALDEZO {
                 AssetBundleCreateRequest request = AssetBundle.LoadFromFileAsync(ab.cacheFile);
                 yield return request;
                 ab.assetBundle = request.assetBundle;
-                m_Loaded.Add(ab);
+                if (ab.isDone) { m_Loaded.Add(ab); }
             }
             m_Run = null;
         }

@@ -76,8 +76,12 @@ namespace Valdezo.Tests {
             long size = new FileInfo(roomB).Length;
             File.AppendAllText(roomB, "  ");
             Restart();
-            Load();
-            Assert.True(host.WaitUntil(() => Manager.main.room["B"].assetBundle.isDone, 10f));
+            host.Start();
+            AssetBundleBase b = null;
+            Assert.True(host.WaitUntil(() => Manager.main != null && (b = Manager.main.room["B"].assetBundle).beCached && !b.isDone, 30f));
+            AssetBundleManager.Priority(b);
+            Assert.True(host.WaitUntil(() => Manager.ui.download == null && !Manager.main.controls.isAutoMoving, 60f));
+            Assert.True(b.isDone);
             Assert.Equal(size, new FileInfo(roomB).Length);
             Assert.False(Manager.main.room["C"].assetBundle.isDone);
 
@@ -89,6 +93,9 @@ namespace Valdezo.Tests {
             Tap("Detail");
             Assert.True(host.WaitUntil(() => Manager.main.room["C"].isDone, 10f));
             Assert.False(Manager.main.room["A"].assetBundle.isDone);
+            Run("send Manager Unload");
+            Assert.True(host.WaitUntil(() => EngineHost.quit, 10f));
+            Assert.Contains("call makePauseUnity()", host.calls);
         }
 
         [Fact]

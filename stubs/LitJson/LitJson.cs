@@ -39,29 +39,26 @@ namespace LitJson {
             }
         }
 
-        /// <summary>Array element (or the index-th property value of an object).</summary>
+        /// <summary>Array element.</summary>
         public JsonData this[int index] {
             get {
                 JArray array = m_Token as JArray;
                 if (array != null) { return Wrap(array[index]); }
-                JObject obj = m_Token as JObject;
-                if (obj != null) { return Wrap(((JProperty)((IList<JToken>)obj)[index]).Value); }
                 throw new InvalidOperationException("Instance of JsonData is not a list");
             }
         }
 
-        /// <summary>Array length or object property count.</summary>
+        /// <summary>Array length.</summary>
         public int Count {
             get {
-                if (m_Token is JArray || m_Token is JObject) { return ((JContainer)m_Token).Count; }
+                if (m_Token is JArray) { return ((JArray)m_Token).Count; }
                 throw new InvalidOperationException("Instance of JsonData is not a collection");
             }
         }
 
-        /// <summary>Plain text of a string, number or bool ("True"/"False"); JSON text of an object or array.</summary>
+        /// <summary>Plain text of a string, number or bool ("True"/"False").</summary>
         public override string ToString() {
-            JValue value = m_Token as JValue;
-            if (value == null) { return m_Token.ToString(Formatting.None); }
+            JValue value = (JValue)m_Token;
             switch (value.Type) {
                 case JTokenType.Boolean: return (bool)value.Value ? "True" : "False";
                 case JTokenType.String: return (string)value.Value;

@@ -144,12 +144,11 @@ namespace Server {
         }
 
         // type "1": a room (roomId, modeId) and its room type; type "2": a room type (modeId). The client sends no projectId,
-        // so the project is the one named by projectId if given, else the one holding the ids.
+        // so the project is the one holding the ids.
         JObject AddScanCount(NameValueCollection form) {
             string type = form["type"], roomId = form["roomId"], modeId = form["modeId"];
             if (type != "1" && type != "2") { return null; }
             foreach (KeyValuePair<string, JObject> pair in m_Projects) {
-                if (form["projectId"] != null && form["projectId"] != pair.Key) { continue; }
                 JObject project = pair.Value;
                 JToken mode = project["modes"].FirstOrDefault(m => (string)m["id"] == modeId);
                 JToken room = type == "1" ? project["rooms"].FirstOrDefault(r => (string)r["id"] == roomId) : null;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -38,16 +37,13 @@ namespace UnityEngine
             if (!File.Exists(path)) { Debug.LogError("Unable to open archive file: " + path); return null; }
             return Load(File.ReadAllBytes(path), Path.GetFileName(path));
         }
-        public static AssetBundle LoadFromMemory(byte[] binary) => Load(binary, null);
         public static AssetBundleCreateRequest LoadFromFileAsync(string path) => new AssetBundleCreateRequest { m_Bundle = LoadFromFile(path), m_Done = true };
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) => new AssetBundleCreateRequest { m_Bundle = LoadFromMemory(binary), m_Done = true };
 
         static AssetBundle Load(byte[] data, string name)
         {
             JObject assets;
             try { assets = JObject.Parse(Encoding.UTF8.GetString(data ?? new byte[0]).TrimStart('\uFEFF')); }
             catch (Exception e) { Debug.LogError("Failed to read data for the AssetBundle '" + name + "': " + e.Message); return null; }
-            if (name == null) using (var sha = SHA1.Create()) name = BitConverter.ToString(sha.ComputeHash(data)).Replace("-", "").ToLowerInvariant();
             if (s_Loaded.Any(b => b.name == name))
             {
                 Debug.LogError("The AssetBundle '" + name + "' can't be loaded because another AssetBundle with the same files is already loaded.");
@@ -70,10 +66,6 @@ namespace UnityEngine
         }
         static string ShortName(string key) => key.Contains("/") ? Path.GetFileNameWithoutExtension(key) : key;
 
-        public bool Contains(string name) => Key(name) != null;
-        public string[] GetAllAssetNames() => m_Destroyed ? new string[0] : m_Assets.Properties().Select(p => p.Name).ToArray();
-
-        public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
         public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
         public Object LoadAsset(string name, Type type)
         {

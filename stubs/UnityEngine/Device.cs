@@ -1,19 +1,15 @@
 // Stand-in for the Unity 5 engine (UnityEngine): Time, Application, Input, Touch, Screen, SystemInfo, Debug (to Console.Error).
 using System;
-using System.IO;
 
 namespace UnityEngine
 {
     public static class Time
     {
         internal static double s_Time, s_Delta = 0.02;
-        internal static int s_FrameCount, s_CaptureFramerate;
+        internal static int s_CaptureFramerate;
         public static float time => (float)s_Time;
         public static float deltaTime => (float)s_Delta;
-        public static float unscaledDeltaTime => (float)s_Delta;
-        public static float realtimeSinceStartup => (float)EngineHost.RealTime;
         public static float maximumDeltaTime { get; set; } = 1f / 3f;
-        public static int frameCount => s_FrameCount;
         // Set: every frame advances exactly 1/captureFramerate, without waiting for the clock.
         public static int captureFramerate
         {
@@ -26,10 +22,8 @@ namespace UnityEngine
     {
         public static bool isPlaying => true;
         public static int targetFrameRate { get; set; } = -1;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
         public static NetworkReachability internetReachability => EngineHost.internetReachability;
         public static string temporaryCachePath => EngineHost.temporaryCachePath;
-        public static string persistentDataPath => Path.Combine(EngineHost.temporaryCachePath, "persistent");
         public static void ExternalCall(string functionName, params object[] args) { EngineHost.externalCall?.Invoke(functionName, args ?? new object[0]); }
         public static void Quit() { EngineHost.quit = true; }
         public static AsyncOperation LoadLevelAsync(string name) => EngineHost.LoadScene(name, false);
@@ -48,9 +42,7 @@ namespace UnityEngine
     {
         public static int touchCount => EngineHost.touches.Count;
         public static Touch GetTouch(int index) => EngineHost.touches[index];
-        public static Touch[] touches => EngineHost.touches.ToArray();
         public static bool GetKey(KeyCode key) => EngineHost.keys.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => EngineHost.keysDown.Contains(key);
         public static Vector3 mousePosition => EngineHost.mousePosition;
         public static bool GetMouseButton(int button) => button >= 0 && button < EngineHost.mouseButtons.Length && EngineHost.mouseButtons[button];
         public static bool GetMouseButtonDown(int button) => EngineHost.mouseButtonsDown.Contains(button);
@@ -75,7 +67,6 @@ namespace UnityEngine
         public static void LogFormat(string format, params object[] args) { Write(string.Format(format, args)); }
         public static void LogWarning(object message) { Write("Warning: " + message); }
         public static void LogError(object message) { Write("Error: " + message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception) { Write(exception); }
         static void Write(object message) { Console.Error.WriteLine(message ?? "Null"); }
     }

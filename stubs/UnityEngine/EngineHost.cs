@@ -15,7 +15,7 @@ namespace UnityEngine
     {
         // Device state the host sets.
         public static List<Touch> touches = new List<Touch>();
-        public static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
+        public static HashSet<KeyCode> keys = new HashSet<KeyCode>();
         public static Vector3 mousePosition;
         public static bool[] mouseButtons = new bool[3];
         public static HashSet<int> mouseButtonsDown = new HashSet<int>();
@@ -28,7 +28,6 @@ namespace UnityEngine
         public static List<Vector3> glVertices = new List<Vector3>();
         internal static int s_Width = 1334, s_Height = 750;
         internal static ScreenOrientation s_Orientation = ScreenOrientation.LandscapeLeft;
-        public static void SetScreen(int width, int height) { s_Width = width; s_Height = height; }
 
         // Scenes: a load runs at the start of the next frame (before Start/Update).
         static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
@@ -50,7 +49,7 @@ namespace UnityEngine
                 {
                     if (!load.Value.m_Additive)
                         foreach (GameObject go in GameObject.s_Scene.ToArray())
-                            if (go.transform.m_Parent == null && !go.m_DontDestroyOnLoad && (go.hideFlags & HideFlags.DontSave) == 0) Object.DestroyImmediate(go);
+                            if (go.transform.m_Parent == null && (go.hideFlags & HideFlags.DontSave) == 0) Object.DestroyImmediate(go);
                     try { build(); } catch (Exception e) { Debug.LogException(e); }
                 }
                 load.Value.m_Done = true;
@@ -189,16 +188,7 @@ namespace UnityEngine
             s_LastFrame = RealTime;
             Time.s_Delta = dt;
             Time.s_Time += dt;
-            Time.s_FrameCount++;
             mouseButtonsDown.Clear();
-            keysDown.Clear();
-        }
-
-        public static bool RunUntil(Func<bool> condition, float seconds)
-        {
-            double start = Time.s_Time;
-            while (!condition() && Time.s_Time - start < seconds) Frame();
-            return condition();
         }
 
         public static bool Tap(GameObject go)
@@ -230,10 +220,10 @@ namespace UnityEngine
             LightmapSettings.lightmaps = new LightmapData[0];
             glVertices.Clear();
             s_InFrame = false;
-            Time.s_Time = 0; Time.s_Delta = 0.02; Time.s_FrameCount = 0; Time.s_CaptureFramerate = 0;
+            Time.s_Time = 0; Time.s_Delta = 0.02; Time.s_CaptureFramerate = 0;
             Application.targetFrameRate = -1;
             s_LastFrame = RealTime;
-            touches.Clear(); keys.Clear(); keysDown.Clear(); mousePosition = Vector3.zero; mouseButtons = new bool[3]; mouseButtonsDown.Clear(); axes.Clear();
+            touches.Clear(); keys.Clear(); mousePosition = Vector3.zero; mouseButtons = new bool[3]; mouseButtonsDown.Clear(); axes.Clear();
             s_Width = 1334; s_Height = 750; s_Orientation = ScreenOrientation.LandscapeLeft;
             supportsGyroscope = false;
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;

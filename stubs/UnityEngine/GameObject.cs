@@ -10,7 +10,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> s_Scene = new List<GameObject>();
         internal readonly List<Component> m_Components = new List<Component>();
         internal Transform m_Transform;
-        internal bool m_ActiveSelf = true, m_IsAsset, m_DontDestroyOnLoad;
+        internal bool m_ActiveSelf = true, m_IsAsset;
         public int layer;
         public string tag = "Untagged";
 

@@ -1,7 +1,6 @@
 // Stand-in for the Unity 5 engine (UnityEngine): Camera, renderer/art holders, CharacterController, GL, Gizmos, Resources, attributes, enums.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -11,11 +10,8 @@ namespace UnityEngine
         public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
         public int cullingMask = -1;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0.02f);
         [SerializeField] float m_Aspect = -1f;
         public float aspect { get => m_Aspect > 0f ? m_Aspect : (float)Screen.width / Screen.height; set => m_Aspect = value; }
-        public void ResetAspect() { m_Aspect = -1f; }
-        public static Camera main => s_All.FirstOrDefault(c => c.isActiveAndEnabled && c.tag == "MainCamera");
         // Perspective projection; z is the depth along the view direction.
         public Vector3 WorldToViewportPoint(Vector3 p)
         {
@@ -23,7 +19,6 @@ namespace UnityEngine
             float t = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
             return new Vector3(l.x / (l.z * t * aspect) * 0.5f + 0.5f, l.y / (l.z * t) * 0.5f + 0.5f, l.z);
         }
-        public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
     }
 
     public sealed class FlareLayer : Behaviour { }
@@ -34,7 +29,6 @@ namespace UnityEngine
         public Material material;
         public int lightmapIndex = -1;
         public Vector4 lightmapScaleOffset = new Vector4(1f, 1f, 0f, 0f);
-        public Material sharedMaterial { get => material; set => material = value; }
     }
     public class MeshRenderer : Renderer { }
 
@@ -93,20 +87,16 @@ namespace UnityEngine
     {
         public float height = 2f, radius = 0.5f;
         public Vector3 center = Vector3.zero;
-        public bool isGrounded { get; private set; }
-        public Vector3 velocity { get; private set; }
         public CollisionFlags Move(Vector3 motion)
         {
             transform.position += motion;
-            velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
             return CollisionFlags.None;
         }
         public bool SimpleMove(Vector3 speed)
         {
             speed.y = 0f;
             transform.position += speed * Time.deltaTime;
-            velocity = speed;
-            return isGrounded = true;
+            return true;
         }
     }
 
@@ -122,7 +112,7 @@ namespace UnityEngine
 
     public static class GL
     {
-        public const int LINES = 1, TRIANGLES = 4, QUADS = 7;
+        public const int LINES = 1;
         public static void Begin(int mode) { EngineHost.glVertices.Clear(); }
         public static void End() { }
         public static void Vertex3(float x, float y, float z) { EngineHost.glVertices.Add(new Vector3(x, y, z)); }
@@ -161,7 +151,6 @@ namespace UnityEngine
     public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
     [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
     public enum KeyCode
     {
         None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,

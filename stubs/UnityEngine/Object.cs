@@ -45,11 +45,6 @@ namespace UnityEngine
             else if (obj is Component c) c.DestroyComponent();
             else { obj.m_Destroyed = true; ScriptableObject.s_All.Remove(obj as ScriptableObject); }
         }
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.m_DontDestroyOnLoad = true;
-        }
 
         // Cloning a component clones its whole GameObject, as Unity does.
         public static Object Instantiate(Object original)
@@ -67,13 +62,6 @@ namespace UnityEngine
             var map = new Dictionary<object, object>();
             GameObject clone = Serial.CloneHierarchy(go, map);
             return original is Component ? (Object)map[original] : clone;
-        }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object o = Instantiate(original);
-            Transform t = (o as GameObject)?.transform ?? ((Component)o).transform;
-            t.position = position; t.rotation = rotation;
-            return o;
         }
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 
@@ -100,7 +88,6 @@ namespace UnityEngine
             Messages.Send(so, "OnEnable");
             return so;
         }
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
     }
 
     // Unity's serializer rule, used by Instantiate and by bundle assets.

@@ -10,7 +10,6 @@ namespace UnityEngine
     public sealed class Canvas : Behaviour
     {
         public float scaleFactor = 1f;
-        public int sortingOrder;
     }
 
     public sealed class CanvasGroup : Behaviour
@@ -62,7 +61,6 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
         public RectTransform rectTransform => transform as RectTransform;
     }
 
@@ -78,11 +76,7 @@ namespace UnityEngine.UI
         public string text { get => m_Text; set => m_Text = value ?? ""; }
     }
 
-    public class Image : MaskableGraphic
-    {
-        [SerializeField] float m_FillAmount = 1f;
-        public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
-    }
+    public class Image : MaskableGraphic { }
 
     public class Selectable : UIBehaviour
     {
@@ -101,7 +95,6 @@ namespace UnityEngine.UI
     public class Toggle : Selectable
     {
         public class ToggleEvent : UnityEvent<bool> { }
-        public Graphic graphic;
         public ToggleEvent onValueChanged = new ToggleEvent();
         [SerializeField] ToggleGroup m_Group;
         [SerializeField] bool m_IsOn;
@@ -139,18 +132,14 @@ namespace UnityEngine.UI
         public void UnregisterToggle(Toggle toggle) { m_Toggles.Remove(toggle); }
         public void NotifyToggleOn(Toggle toggle) { foreach (Toggle t in m_Toggles.ToArray()) if (t != toggle) t.isOn = false; }
         public bool AnyTogglesOn() => m_Toggles.Any(t => t.isOn);
-        public IEnumerable<Toggle> ActiveToggles() => m_Toggles.Where(t => t.isOn);
-        public void SetAllTogglesOff() { foreach (Toggle t in m_Toggles.ToArray()) t.isOn = false; }
     }
 
     public class Slider : Selectable
     {
         public class SliderEvent : UnityEvent<float> { }
-        [SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
+        [SerializeField] float m_MinValue = 0f, m_MaxValue = 1f, m_Value;
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
         public SliderEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-        public float minValue { get => m_MinValue; set { m_MinValue = value; this.value = m_Value; } }
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
         public float value
         {
             get => m_Value;
@@ -162,7 +151,7 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour
     {
         public RectTransform content;
-        public bool horizontal = true, vertical = true;
+        public bool vertical = true;
     }
 
     [RequireComponent(typeof(Canvas))]
@@ -172,6 +161,6 @@ namespace UnityEngine.UI
     public abstract class LayoutGroup : UIBehaviour { }
     public class GridLayoutGroup : LayoutGroup
     {
-        public Vector2 cellSize = new Vector2(100f, 100f), spacing = Vector2.zero;
+        public Vector2 spacing = Vector2.zero;
     }
 }

@@ -5,9 +5,9 @@ namespace VELNELIA.VALDEZO
     /// </summary>
     public interface ILabel
     {
-        LabelMode mode { get; set; }
-        LabelDirection direction { get; set; }
-        string text { get; set; }
+        LabelMode mode { get; }
+        LabelDirection direction { get; }
+        string text { get; }
     }
 
     /// <summary>

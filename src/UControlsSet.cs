@@ -32,10 +32,6 @@ namespace VELNELIA.VALDEZO {
         /// 移动到此视角
         /// </summary>
         public void Play() {
-            if (m_Target == null) {
-                Debug.LogWarning(name + ":UControlsSet没有目标。");
-                return;
-            }
             UControlsData d = new UControlsData();
             d.m_Mode = m_Data.m_Mode;
             d.m_Distance = m_Data.m_Distance;

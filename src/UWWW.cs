@@ -22,7 +22,7 @@ namespace VELNELIA.VALDEZO
             {
                 url += (url.Contains("?") ? "&" : "?") + "t=" + DateTime.Now.Ticks;
             }
-            m_WWW = form == null ? new WWW(url) : new WWW(url, form);
+            m_WWW = new WWW(url, form);
         }
 
         public string error { get { return m_WWW.error; } }

@@ -14,7 +14,8 @@ namespace Player {
             for (int i = 0; i < args.Length; i++) {
                 if (args[i] == "--url" && i + 1 < args.Length) { url = args[++i]; }
                 else if (args[i] == "--carrier-download") { carrier = true; }
-                else { Console.Error.WriteLine("usage: Player.exe [--url URL] [--carrier-download]"); return 2; }
+                else if (args[i] == "--gyroscope") { EngineHost.supportsGyroscope = true; }
+                else { Console.Error.WriteLine("usage: Player.exe [--url URL] [--carrier-download] [--gyroscope]"); return 2; }
             }
             using (Host host = new Host(url, carrier)) {
                 host.output = Console.Out;

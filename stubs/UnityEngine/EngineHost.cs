@@ -27,7 +27,7 @@ namespace UnityEngine
         public static bool quit;
         public static List<Vector3> glVertices = new List<Vector3>();
         internal static int s_Width = 1334, s_Height = 750;
-        internal static ScreenOrientation s_Orientation = ScreenOrientation.LandscapeLeft;
+        internal static ScreenOrientation s_Orientation = ScreenOrientation.Portrait;
 
         // Scenes: a load runs at the start of the next frame (before Start/Update).
         static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
@@ -200,8 +200,7 @@ namespace UnityEngine
             {
                 if (sel is Button) { ((Button)sel).onClick.Invoke(); return true; }
                 if (!(sel is Toggle)) return false;
-                var t = (Toggle)sel;
-                if (!(t.group != null && !t.group.allowSwitchOff && t.isOn)) t.isOn = !t.isOn;
+                ((Toggle)sel).isOn = !((Toggle)sel).isOn;
             }
             catch (Exception e) { Debug.LogException(e); }
             return true;
@@ -224,7 +223,7 @@ namespace UnityEngine
             Application.targetFrameRate = -1;
             s_LastFrame = RealTime;
             touches.Clear(); keys.Clear(); mousePosition = Vector3.zero; mouseButtons = new bool[3]; mouseButtonsDown.Clear(); axes.Clear();
-            s_Width = 1334; s_Height = 750; s_Orientation = ScreenOrientation.LandscapeLeft;
+            s_Width = 1334; s_Height = 750; s_Orientation = ScreenOrientation.Portrait;
             supportsGyroscope = false;
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             temporaryCachePath = Path.Combine(Path.GetTempPath(), "valdezo-cache");

@@ -100,7 +100,8 @@ namespace UnityEngine.UI
         [SerializeField] bool m_IsOn;
 
         public ToggleGroup group { get => m_Group; set => SetToggleGroup(value, true); }
-        // Unity fires onValueChanged only on a change; turning on in a group turns the group's others off.
+        // Unity fires onValueChanged only on a change; turning on in a group turns the group's others off, and the last
+        // one on in a group that does not allow switching off stays on (the event then fires with true).
         public bool isOn
         {
             get => m_IsOn;
@@ -108,7 +109,11 @@ namespace UnityEngine.UI
             {
                 if (m_IsOn == value) return;
                 m_IsOn = value;
-                if (m_IsOn && m_Group != null && IsActive()) m_Group.NotifyToggleOn(this);
+                if (m_Group != null && IsActive() && (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff)))
+                {
+                    m_IsOn = true;
+                    m_Group.NotifyToggleOn(this);
+                }
                 onValueChanged.Invoke(m_IsOn);
             }
         }

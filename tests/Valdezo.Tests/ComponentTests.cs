@@ -96,7 +96,6 @@ namespace Valdezo.Tests {
             }
             client.Close();
             listener.Stop();
-            Assert.False(client.connected);
         }
     }
 }

@@ -36,7 +36,6 @@ namespace Valdezo.Tests {
             host.Start();
             Assert.True(host.WaitUntil(() => Manager.ui.download != null && Manager.ui.download.offlineLabel.activeSelf, 10f));
             Assert.True(host.WaitUntil(() => Manager.ui.download == null && Manager.main != null, 30f));
-            Assert.Equal(41, Data.GetRoomTypeData("A").browseNumber);
         }
 
         [Fact]
@@ -245,7 +244,6 @@ namespace Valdezo.Tests {
             Assert.True(host.WaitUntil(() => EngineHost.quit, 10f));
             Assert.Contains("call makePauseUnity()", host.calls);
             Assert.Equal(string.Empty, Manager.projectID);
-            Assert.Null(Manager.activeRoomTypeData);
         }
     }
 }

@@ -12,6 +12,7 @@ namespace VELNELIA.VALDEZO {
         static List<AssetBundleBase> m_Queue = new List<AssetBundleBase>();
         static List<AssetBundleBase> m_Loaded = new List<AssetBundleBase>();
         static Coroutine m_Run = null;
+        static AssetBundleCreateRequest m_Request = null;
 
         /// <summary>
         /// 初始化(重新开始;数据版本改变时缓存已被清除)
@@ -43,6 +44,8 @@ namespace VELNELIA.VALDEZO {
         /// </summary>
         public static void UnloadAll(bool unloadAllLoadedObjects) {
             m_Queue.Clear();
+            if (m_Request != null && m_Request.assetBundle != null) { m_Request.assetBundle.Unload(unloadAllLoadedObjects); }
+            m_Request = null;
             m_Loaded.ForEach(ab => {
                 ab.assetBundle.Unload(unloadAllLoadedObjects);
                 ab.assetBundle = null;
@@ -70,9 +73,10 @@ namespace VELNELIA.VALDEZO {
                     }
                     File.WriteAllBytes(ab.cacheFile, www.bytes);
                 }
-                AssetBundleCreateRequest request = AssetBundle.LoadFromFileAsync(ab.cacheFile);
-                yield return request;
-                ab.assetBundle = request.assetBundle;
+                m_Request = AssetBundle.LoadFromFileAsync(ab.cacheFile);
+                yield return m_Request;
+                ab.assetBundle = m_Request.assetBundle;
+                m_Request = null;
                 if (ab.isDone) { m_Loaded.Add(ab); }
             }
             m_Run = null;

@@ -20,8 +20,8 @@ namespace VELNELIA.VALDEZO {
         /// 初始化:用服务器的户型与房间数据覆盖资源中的数据,并整理每个户型的楼栋。
         /// </summary>
         /// <param name="asset">Data资源</param>
-        /// <param name="roomTypeJson">loadModeInfo的返回(离线时为空)</param>
-        /// <param name="roomJson">loadRoomInfo的返回(离线时为空)</param>
+        /// <param name="roomTypeJson">loadModeInfo的返回(离线或请求出错时为空)</param>
+        /// <param name="roomJson">loadRoomInfo的返回(离线或请求出错时为空)</param>
         public static IEnumerator Init(Data asset, string roomTypeJson, string roomJson) {
             m_Instance = asset;
             if (!string.IsNullOrEmpty(roomTypeJson)) {

@@ -60,7 +60,7 @@ namespace VELNELIA.VALDEZO
 
         private void Update()
         {
-            if (this.m_Label != null)
+            if (this.m_Label != null && this.cam != null)
             {
                 Vector2 sizeDelta = Manager.ui.canvasRectTransform.sizeDelta;
                 Vector3 position = this.cam.WorldToViewportPoint(this.trans.position);

@@ -21,6 +21,10 @@ namespace VELNELIA.VALDEZO
             MeshRenderer component = base.GetComponent<MeshRenderer>();
             component.lightmapIndex = this.index;
             component.lightmapScaleOffset = this.scaleOffset;
+            if (this.index < 0)
+            {
+                return;
+            }
             List<LightmapData> list = Enumerable.ToList<LightmapData>(LightmapSettings.lightmaps);
             while (this.index >= list.Count)
             {

@@ -47,6 +47,10 @@ namespace VELNELIA.VALDEZO
             }
             AsyncOperation ao = Resources.UnloadUnusedAssets();
             yield return ao;
+            if (m_List.Count > 0)
+            {
+                yield return UCoroutine.Start(LoadD());
+            }
             m_IsLoading = false;
             UControls.canCtrl = true;
             Manager.ui.eventSystem.enabled = true;

@@ -87,6 +87,8 @@ namespace VELNELIA.VALDEZO
 
         private void OnDisable()
         {
+            this.back.onClick.RemoveListener(new UnityAction(this.BackOnClickEvent));
+            this.beginLoad.onClick.RemoveListener(new UnityAction(this.BeginLoadOnClickEvent));
             UCoroutine.Stop(this.m_ProgressCor);
             UCoroutine.Stop(this.m_ScaleCor);
         }

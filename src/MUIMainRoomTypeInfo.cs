@@ -131,7 +131,7 @@ namespace VELNELIA.VALDEZO
                 {
                     title = String.Format("{0}号楼{1}单元{2} / {3} / 约{4}平米 / 约{5}万", roomData.buildName, roomData.unitName, roomData.number, Manager.activeRoomTypeData.format, roomData.area, roomData.price);
                 }
-                tb.SetValue(title, typeData.browseNumber.ToString());
+                tb.SetValue(title, roomData.browseNumber.ToString());
             }
 
             room.transform.localScale = Vector3.one;

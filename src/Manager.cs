@@ -337,6 +337,7 @@ namespace VELNELIA.VALDEZO {
 					name,
 					m_instance.name
 				));
+				return;
 			}
 			ui.Show(false);
 			Application.targetFrameRate = 30;
@@ -353,7 +354,7 @@ namespace VELNELIA.VALDEZO {
 			}
 		}
 		void OnDestroy() {
-			m_instance = null;
+			if(m_instance == this){ m_instance = null; }
 		}
 		void Start() {}
 		#endregion

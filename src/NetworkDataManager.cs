@@ -106,14 +106,12 @@ namespace VELNELIA.VALDEZO {
                 UWWW www = new UWWW(Global.url + "unity3d/loadModeInfo.action", form);
                 Debug.LogFormat("开始下载户型数据");
                 yield return www.WaitComplete();
-                if (!string.IsNullOrEmpty(www.error)) { yield break; }
-                roomTypeData = www.text;
+                if (string.IsNullOrEmpty(www.error)) { roomTypeData = www.text; } else { Debug.LogError(www.error); }
                 url = Global.url + "unity3d/loadRoomInfo.action";
                 www = new UWWW(Global.url + "unity3d/loadRoomInfo.action", form);
                 Debug.LogFormat("开始下载房间数据");
                 yield return www.WaitComplete();
-                if (!string.IsNullOrEmpty(www.error)) { yield break; }
-                roomData = www.text;
+                if (string.IsNullOrEmpty(www.error)) { roomData = www.text; } else { Debug.LogError(www.error); }
             }
             AssetBundleManager.Add(m_DataAssetBundle);
             while (!m_DataAssetBundle.isDone) { yield return new WaitForEndOfFrame(); }

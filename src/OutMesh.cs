@@ -36,7 +36,7 @@ namespace VELNELIA.VALDEZO {
 		public override IEnumerator Load () {
 			if(!assetBundle.isDone){
 				Debug.LogError("OutMesh.isDownloadDone == false,没有下载完毕！");
-				while(true){
+				while(!assetBundle.isDone){
 					yield return new WaitForEndOfFrame();
 				}
 			}

@@ -139,11 +139,12 @@ namespace VELNELIA.VALDEZO
             }
             if (m_TextMeshBack != null)
             {
-                DestroyImmediate(m_TextMeshBack);
+                DestroyImmediate(m_TextMeshBack.GetComponent<MeshRenderer>().sharedMaterial);
+                DestroyImmediate(m_TextMeshBack.gameObject);
             }
             if (m_TextMeshFront != null)
             {
-                DestroyImmediate(m_TextMeshFront);
+                DestroyImmediate(m_TextMeshFront.gameObject);
             }
             if (m_Font != null)
             {

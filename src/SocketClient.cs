@@ -98,6 +98,7 @@ namespace VELNELIA.VALDEZO {
 						Close();
 						break;
 					}
+					Array.Resize(ref bytes, len);
 					if(onReceive != null){
 						onReceive(bytes);
 					}

@@ -57,6 +57,7 @@ namespace VELNELIA.VALDEZO
         public void Play()
         {
             UCoroutine.Stop(m_EndCor);
+            UCoroutine.Stop(m_BeginCor);
             m_BeginCor = UCoroutine.Start(Begin());
         }
 

@@ -100,7 +100,10 @@ namespace VELNELIA.VALDEZO
 
         void OnDestroy()
         {
-            Destroy(m_ScrTrans.gameObject);
+            if (m_ScrTrans != null)
+            {
+                DestroyImmediate(m_ScrTrans.gameObject);
+            }
         }
 
         IEnumerator UpdateRefresh()

@@ -27,6 +27,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material material;
+        public Material sharedMaterial => material;
         public int lightmapIndex = -1;
         public Vector4 lightmapScaleOffset = new Vector4(1f, 1f, 0f, 0f);
     }

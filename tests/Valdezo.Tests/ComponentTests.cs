@@ -44,6 +44,7 @@ namespace Valdezo.Tests {
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<TextMesh>(), t => t.text == "4.2 m");
             Tap("Wall");
             Assert.Empty(EngineHost.glVertices);
+            Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name.EndsWith("Front"));
         }
 
         [Fact]
@@ -92,7 +93,7 @@ namespace Valdezo.Tests {
 
                 peer.GetStream().Write(new byte[] { 1, 2, 3 }, 0, 3);
                 Assert.True(got.WaitOne(5000));
-                Assert.Equal(new byte[] { 1, 2, 3 }, received.Take(3));
+                Assert.Equal(new byte[] { 1, 2, 3 }, received);
             }
             client.Close();
             listener.Stop();

@@ -66,6 +66,11 @@ namespace Valdezo.Tests {
             Run("send Manager Begin");
             Assert.Equal(ScreenOrientation.LandscapeLeft, Screen.orientation);
             Assert.Equal(1f, Manager.ui.canvasGroup.alpha);
+            Manager first = Manager.instance;
+            new GameObject("Manager 2").AddComponent<Manager>();
+            host.Frames(2);
+            Assert.Same(first, Manager.instance);
+            Assert.Equal(1f, Manager.ui.canvasGroup.alpha);
             float angle = Manager.main.controls.data.angleHA;
             host.Wait(1f);
             Assert.Equal(angle, Manager.main.controls.data.angleHA);

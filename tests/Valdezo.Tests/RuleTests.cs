@@ -48,25 +48,49 @@ namespace Valdezo.Tests {
             Assert.Equal("5001", Data.GetBuildData("1").GetUnit("1").GetRoomData("101").id);
         }
 
+        /// <summary>Loads from a server stand-in on a copy of the sample project, its project.json changed by replacing a text.</summary>
+        void LoadFromACopy(string text, string replacement) {
+            string data = Path.Combine(cache, "server");
+            Directory.CreateDirectory(Path.Combine(data, "1001/assetbundles"));
+            foreach (string file in Directory.GetFiles(Path.Combine(WebServer.DefaultDataPath, "1001/assetbundles"))) {
+                File.Copy(file, Path.Combine(data, "1001/assetbundles", Path.GetFileName(file)));
+            }
+            File.WriteAllText(Path.Combine(data, "1001/project.json"), File.ReadAllText(Path.Combine(WebServer.DefaultDataPath, "1001/project.json")).Replace(text, replacement));
+            using (WebServer server = new WebServer(data, 0)) {
+                server.Start();
+                host.projectInfo = host.projectInfo.Replace(host.url, server.url);
+                Load();
+            }
+        }
+
         [Fact]
         public void ANewVersionClearsTheCacheAndDownloadsAgain() {
             Load();
             string marker = Path.Combine(NetworkDataManager.cachePath, "marker");
             File.WriteAllText(marker, "old");
             Restart();
-            string data = Path.Combine(cache, "server");
-            Directory.CreateDirectory(Path.Combine(data, "1001/assetbundles"));
-            foreach (string file in Directory.GetFiles(Path.Combine(WebServer.DefaultDataPath, "1001/assetbundles"))) {
-                File.Copy(file, Path.Combine(data, "1001/assetbundles", Path.GetFileName(file)));
-            }
-            File.WriteAllText(Path.Combine(data, "1001/project.json"), File.ReadAllText(Path.Combine(WebServer.DefaultDataPath, "1001/project.json")).Replace("\"version\": \"1\"", "\"version\": \"2\""));
-            using (WebServer server = new WebServer(data, 0)) {
-                server.Start();
-                host.projectInfo = host.projectInfo.Replace(host.url, server.url);
-                Load();
-            }
+            LoadFromACopy("\"version\": \"1\"", "\"version\": \"2\"");
             Assert.False(File.Exists(marker));
             Assert.StartsWith("2,1,", File.ReadAllText(Directory.GetFiles(NetworkDataManager.cachePath).Single(f => !Path.GetFileName(f).All(char.IsLetter))));
+        }
+
+        [Fact]
+        public void AServerErrorOnTheRoomTypesLeavesTheBundlesData() {
+            LoadFromACopy("\"modes\"", "\"unused\"");
+            Run("send Manager Begin");
+            Tap("RoomTypes");
+            Assert.NotNull(Find("TypeList/Content/A"));
+            Assert.Equal(41, Data.GetRoomTypeData("A").browseNumber);
+        }
+
+        [Fact]
+        public void InitDuringABundleLoadLeavesTheBundleFreeToLoadAgain() {
+            host.Start();
+            AssetBundleBase b = null;
+            Assert.True(host.WaitUntil(() => Manager.main != null && (b = Manager.main.room["B"].assetBundle).beCached && !b.isDone, 30f));
+            AssetBundleManager.Init(NetworkDataManager.version);
+            AssetBundleManager.Add(b);
+            Assert.True(host.WaitUntil(() => b.isDone, 10f));
         }
 
         [Fact]

@@ -94,14 +94,14 @@ namespace VELNELIA.VALDEZO
         public void Updates(Transform transform, UControlsData data)
         {
             this.curDir = Vector3.SmoothDamp(this.curDir, this.dir, ref this.dirV, 0.2f);
-            Vector3 vector = transform.TransformDirection(this.curDir);
+            Vector3 direction = transform.TransformDirection(this.curDir);
             if (data.m_HasGravity)
             {
-                this.controller.SimpleMove(vector * this.speed);
+                this.controller.SimpleMove(direction * this.speed);
             }
             else
             {
-                this.controller.Move((vector * this.speed) * 0.02f);
+                this.controller.Move((direction * this.speed) * 0.02f);
             }
         }
     }

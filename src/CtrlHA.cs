@@ -27,7 +27,7 @@ namespace VELNELIA.VALDEZO
             {
                 if (Input.touchCount > 0)
                 {
-                    data.angleHA += (((Input.GetTouch(0).deltaPosition.x * 360f) / ((float) Screen.width)) * this.speed) * 4f;
+                    data.angleHA += (((Input.GetTouch(0).deltaPosition.x * 360f) / Screen.width) * this.speed) * 4f;
                 }
                 else if (Input.GetKey(KeyCode.D) || Input.GetKey(KeyCode.RightArrow))
                 {
@@ -44,7 +44,7 @@ namespace VELNELIA.VALDEZO
                     {
                         this.lastMPX = x;
                     }
-                    data.angleHA += ((x - this.lastMPX) * (360f / ((float) Screen.width))) * this.speed;
+                    data.angleHA += ((x - this.lastMPX) * (360f / Screen.width)) * this.speed;
                     this.lastMPX = x;
                 }
                 if (data.limitHA != new Vector2(0f, 360f))

@@ -29,8 +29,8 @@ namespace VELNELIA.VALDEZO
             {
                 if (Input.touchCount >= 3)
                 {
-                    Vector3 vector = (Vector3) (Input.GetTouch(2).deltaPosition * this.speed);
-                    data.m_TgtPos -= transform.rotation * new Vector3(vector.x, 0f, vector.y);
+                    Vector2 delta = Input.GetTouch(2).deltaPosition * this.speed;
+                    data.m_TgtPos -= transform.rotation * new Vector3(delta.x, 0f, delta.y);
                 }
                 else if (Input.GetMouseButton(2))
                 {
@@ -39,30 +39,29 @@ namespace VELNELIA.VALDEZO
                     {
                         this.lastMP = mousePosition;
                     }
-                    Vector3 vector3 = mousePosition - this.lastMP;
-                    Vector3 vector4 = (vector3 * this.speed) * 0.1f;
-                    data.m_TgtPos -= transform.rotation * new Vector3(vector4.x, 0f, vector4.y);
+                    Vector3 delta = ((mousePosition - this.lastMP) * this.speed) * 0.1f;
+                    data.m_TgtPos -= transform.rotation * new Vector3(delta.x, 0f, delta.y);
                     this.lastMP = mousePosition;
                 }
                 else if (Input.GetKey(KeyCode.W))
                 {
-                    data.m_TgtPos += (Vector3) ((transform.rotation * Vector3.forward) * 0.3f);
+                    data.m_TgtPos += (transform.rotation * Vector3.forward) * 0.3f;
                 }
                 else if (Input.GetKey(KeyCode.S))
                 {
-                    data.m_TgtPos -= (Vector3) ((transform.rotation * Vector3.forward) * 0.3f);
+                    data.m_TgtPos -= (transform.rotation * Vector3.forward) * 0.3f;
                 }
                 else if (Input.GetKey(KeyCode.A))
                 {
-                    data.m_TgtPos -= (Vector3) ((transform.rotation * Vector3.right) * 0.3f);
+                    data.m_TgtPos -= (transform.rotation * Vector3.right) * 0.3f;
                 }
                 else if (Input.GetKey(KeyCode.D))
                 {
-                    data.m_TgtPos += (Vector3) ((transform.rotation * Vector3.right) * 0.3f);
+                    data.m_TgtPos += (transform.rotation * Vector3.right) * 0.3f;
                 }
-                Vector3 position = data.m_TgtPos - this.firstPos;
-                position = Vector3.ClampMagnitude(position, data.m_TgtCtrlRadius);
-                data.m_TgtPos = position + this.firstPos;
+                Vector3 offset = data.m_TgtPos - this.firstPos;
+                offset = Vector3.ClampMagnitude(offset, data.m_TgtCtrlRadius);
+                data.m_TgtPos = offset + this.firstPos;
             }
         }
 

@@ -30,7 +30,7 @@ namespace VELNELIA.VALDEZO
                 {
                     if (Input.touchCount == 2)
                     {
-                        data.m_AngleVA -= (((Input.GetTouch(1).deltaPosition.y * 180f) / ((float) Screen.height)) * this.speed) * 4f;
+                        data.m_AngleVA -= (((Input.GetTouch(1).deltaPosition.y * 180f) / Screen.height) * this.speed) * 4f;
                     }
                     else if (Input.GetKey(KeyCode.DownArrow))
                     {
@@ -47,7 +47,7 @@ namespace VELNELIA.VALDEZO
                         {
                             this.lastMPY = y;
                         }
-                        data.m_AngleVA -= ((y - this.lastMPY) * this.speed) * (180f / ((float) Screen.height));
+                        data.m_AngleVA -= ((y - this.lastMPY) * this.speed) * (180f / Screen.height);
                         this.lastMPY = y;
                     }
                     else
@@ -70,7 +70,7 @@ namespace VELNELIA.VALDEZO
                 }
                 if (Input.touchCount > 0)
                 {
-                    data.angleVA -= (((Input.GetTouch(0).deltaPosition.y * this.speed) * 180f) / ((float) Screen.height)) * 4f;
+                    data.angleVA -= (((Input.GetTouch(0).deltaPosition.y * this.speed) * 180f) / Screen.height) * 4f;
                 }
                 else if (Input.GetKey(KeyCode.S))
                 {
@@ -82,13 +82,13 @@ namespace VELNELIA.VALDEZO
                 }
                 else if (Input.GetMouseButton(0))
                 {
-                    float num2 = Input.mousePosition.y;
+                    float y = Input.mousePosition.y;
                     if (Input.GetMouseButtonDown(0))
                     {
-                        this.lastMPY = num2;
+                        this.lastMPY = y;
                     }
-                    data.m_AngleVA -= ((num2 - this.lastMPY) * this.speed) * (180f / ((float) Screen.height));
-                    this.lastMPY = num2;
+                    data.m_AngleVA -= ((y - this.lastMPY) * this.speed) * (180f / Screen.height);
+                    this.lastMPY = y;
                 }
                 data.m_AngleVA = Mathf.Clamp(data.m_AngleVA, data.m_LimitVA.x, data.m_LimitVA.y);
             }

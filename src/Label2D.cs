@@ -38,8 +38,7 @@ namespace VELNELIA.VALDEZO
                 this.m_Label = Manager.ui.label.Clone(this);
             }
             Vector2 sizeDelta = Manager.ui.canvasRectTransform.sizeDelta;
-            Vector3 vector2 = new Vector3(sizeDelta.x * this.m_ViewPos.x, sizeDelta.y * this.m_ViewPos.y, 0f);
-            this.m_Label.rectTransform.anchoredPosition3D = vector2;
+            this.m_Label.rectTransform.anchoredPosition3D = new Vector3(sizeDelta.x * this.m_ViewPos.x, sizeDelta.y * this.m_ViewPos.y, 0f);
             this.m_Label.Show(true);
         }
 

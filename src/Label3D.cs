@@ -65,10 +65,10 @@ namespace VELNELIA.VALDEZO
                 Vector2 sizeDelta = Manager.ui.canvasRectTransform.sizeDelta;
                 Vector3 position = this.cam.WorldToViewportPoint(this.trans.position);
                 this.m_LabelPos = new Vector3(sizeDelta.x * position.x, sizeDelta.y * position.y, 0f);
-                bool flag = this.m_View.Contains(position) && (position.z > 0f);
-                if (this.m_Show != flag)
+                bool visible = this.m_View.Contains(position) && (position.z > 0f);
+                if (this.m_Show != visible)
                 {
-                    this.m_Show = flag;
+                    this.m_Show = visible;
                     this.m_Label.Show(this.m_Show);
                 }
                 this.m_Label.rectTransform.anchoredPosition3D = this.m_LabelPos;

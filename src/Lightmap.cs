@@ -18,14 +18,14 @@ namespace VELNELIA.VALDEZO
 
         private void OnEnable()
         {
-            MeshRenderer component = base.GetComponent<MeshRenderer>();
-            component.lightmapIndex = this.index;
-            component.lightmapScaleOffset = this.scaleOffset;
+            MeshRenderer meshRenderer = base.GetComponent<MeshRenderer>();
+            meshRenderer.lightmapIndex = this.index;
+            meshRenderer.lightmapScaleOffset = this.scaleOffset;
             if (this.index < 0)
             {
                 return;
             }
-            List<LightmapData> list = Enumerable.ToList<LightmapData>(LightmapSettings.lightmaps);
+            List<LightmapData> list = LightmapSettings.lightmaps.ToList();
             while (this.index >= list.Count)
             {
                 list.Add(new LightmapData());

@@ -36,14 +36,14 @@ namespace VELNELIA.VALDEZO
         {
             while (true)
             {
-                this.canvasScaler.scaleFactor = ((float) Screen.height) / 750f;
+                this.canvasScaler.scaleFactor = Screen.height / 750f;
                 yield return new WaitForEndOfFrame();
                 yield return new WaitForEndOfFrame();
                 yield return new WaitForEndOfFrame();
             }
         }
 
-        public System.Collections.IEnumerator Hide()
+        public IEnumerator Hide()
         {
             float factor = 0f;
             float time = 0.5f;

@@ -9,8 +9,7 @@ namespace VELNELIA.VALDEZO
     {
         private void Awake()
         {
-            Text component = GetComponent<Text>();
-            component.font = Global.font;
+            GetComponent<Text>().font = Global.font;
         }
     }
 }

@@ -98,16 +98,13 @@ namespace VELNELIA.VALDEZO {
         static IEnumerator LoadData(string id) {
             string roomTypeData = string.Empty;
             string roomData = string.Empty;
-            string url = string.Empty;
             if (Application.internetReachability != NetworkReachability.NotReachable && !offline) {
                 WWWForm form = new WWWForm();
                 form.AddField("projectId", id);
-                url = Global.url + "unity3d/loadModeInfo.action";
                 UWWW www = new UWWW(Global.url + "unity3d/loadModeInfo.action", form);
                 Debug.LogFormat("开始下载户型数据");
                 yield return www.WaitComplete();
                 if (string.IsNullOrEmpty(www.error)) { roomTypeData = www.text; } else { Debug.LogError(www.error); }
-                url = Global.url + "unity3d/loadRoomInfo.action";
                 www = new UWWW(Global.url + "unity3d/loadRoomInfo.action", form);
                 Debug.LogFormat("开始下载房间数据");
                 yield return www.WaitComplete();
@@ -204,9 +201,9 @@ namespace VELNELIA.VALDEZO {
         private static void SetVersion(string version) {
             string[] info = UTools.ReadText(GetConfigPath()).Split(',');
             try {
-                SetConfig(version, info[1] == "1" ? true : false, info[2]);
+                SetConfig(version, info[1] == "1", info[2]);
             } catch {
-                SetConfig(version, info[1] == "1" ? true : false, string.Empty);
+                SetConfig(version, info[1] == "1", string.Empty);
             }
         }
         private static void SetCanOffline(bool canOffline) {
@@ -220,7 +217,7 @@ namespace VELNELIA.VALDEZO {
         }
         private static void SetFileInfo(Dictionary<string, string> fileInfo) {
             string[] info = UTools.ReadText(GetConfigPath()).Split(',');
-            SetConfig(info[0], info[1] == "1" ? true : false, fileInfo);
+            SetConfig(info[0], info[1] == "1", fileInfo);
         }
         private static string GetVersion() {
             string[] info = UTools.ReadText(GetConfigPath()).Split(',');
@@ -228,7 +225,7 @@ namespace VELNELIA.VALDEZO {
         }
         private static bool GetCanOffline() {
             string[] info = UTools.ReadText(GetConfigPath()).Split(',');
-            return info[1] == "1" ? true : false;
+            return info[1] == "1";
         }
         private static Dictionary<string, string> GetFileInfo() {
             Dictionary<string, string> info = new Dictionary<string, string>();

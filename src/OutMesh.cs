@@ -43,7 +43,7 @@ namespace VELNELIA.VALDEZO {
 
             yield return new WaitForEndOfFrame();
 			m_OtherMeshInfo.assetEvent = (go)=>{
-				GameObject g = GameObject.Instantiate(go) as GameObject;
+				GameObject g = GameObject.Instantiate(go);
 				Transform t = g.transform;
 				Transform p = go.transform;
 				g.transform.parent = m_OtherMesh.transform;
@@ -59,7 +59,7 @@ namespace VELNELIA.VALDEZO {
 			for(int i = 0; i < count; i++){
 				GameObjectBundleData buildInfo = m_BuildInfos[i];
 				buildInfo.assetEvent = (go)=>{
-					GameObject g = GameObject.Instantiate(go) as GameObject;
+					GameObject g = GameObject.Instantiate(go);
 					Transform t = g.transform;
 					Transform p = go.transform;
 					g.transform.parent = m_Build[i].value.mesh.transform;

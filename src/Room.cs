@@ -168,7 +168,7 @@ namespace VELNELIA.VALDEZO {
 
 			if(m_LightMesh != null){
 				m_LightMeshInfo.assetEvent = (go)=>{
-					GameObject g = GameObject.Instantiate(go) as GameObject;
+					GameObject g = GameObject.Instantiate(go);
 					Transform t = g.transform;
 					Transform p = go.transform;
 					g.transform.parent = m_LightMesh.transform;
@@ -181,7 +181,7 @@ namespace VELNELIA.VALDEZO {
 			}
 
 			m_OtherMeshInfo.assetEvent = (go)=>{
-				GameObject g = GameObject.Instantiate(go) as GameObject;
+				GameObject g = GameObject.Instantiate(go);
 				Transform t = g.transform;
 				Transform p = go.transform;
 				g.transform.parent = m_OtherMesh.transform;
@@ -241,7 +241,6 @@ namespace VELNELIA.VALDEZO {
 					outT.localScale = Vector3.one;
 				}
 
-				m_OutCam = outT.GetComponent<Camera>();
 				m_OutCam = outT.GetComponent<Camera>();
 				m_OutCam.farClipPlane = 5000f;
 				if(m_OutCam.GetComponent<FlareLayer>() == null){

@@ -20,8 +20,7 @@ namespace VELNELIA.VALDEZO
         {
             if (m_Instance == null)
             {
-                UCoroutineObject coroutineObject = new GameObject("UCoroutine").AddComponent<UCoroutineObject>();
-                m_Instance = coroutineObject;
+                m_Instance = new GameObject("UCoroutine").AddComponent<UCoroutineObject>();
                 m_Instance.gameObject.hideFlags = HideFlags.HideInHierarchy | HideFlags.DontSaveInEditor | HideFlags.NotEditable | HideFlags.DontSave;
             }
         }

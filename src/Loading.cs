@@ -22,11 +22,11 @@ namespace VELNELIA.VALDEZO
             m_List.Add(loadEvent);
             if (!m_IsLoading)
             {
-                UCoroutine.Start(LoadD());
+                UCoroutine.Start(Internal_Load());
             }
         }
 
-        private static IEnumerator LoadD()
+        private static IEnumerator Internal_Load()
         {
             Manager.ui.eventSystem.enabled = false;
             UControls.canCtrl = false;
@@ -43,13 +43,13 @@ namespace VELNELIA.VALDEZO
             yield return UCoroutine.Start(Manager.ui.loading.Play(false));
             if (m_List.Count > 0)
             {
-                yield return UCoroutine.Start(LoadD());
+                yield return UCoroutine.Start(Internal_Load());
             }
             AsyncOperation ao = Resources.UnloadUnusedAssets();
             yield return ao;
             if (m_List.Count > 0)
             {
-                yield return UCoroutine.Start(LoadD());
+                yield return UCoroutine.Start(Internal_Load());
             }
             m_IsLoading = false;
             UControls.canCtrl = true;

@@ -59,7 +59,7 @@ namespace VELNELIA.VALDEZO
 
         private IEnumerator Internal_BeginLoadOnClickEvent()
         {
-            yield return UCoroutine.Start(NetworkDataManager.CheckVersionAndInternal(Manager.projectID));
+            yield return UCoroutine.Start(NetworkDataManager.CheckVersionAndInternet(Manager.projectID));
             if (NetworkDataManager.offline)
             {
                 Manager.DisplayDialog("网络错误,是否重试？", "重试", "取消");

@@ -21,10 +21,10 @@ namespace VELNELIA.VALDEZO
         [SerializeField]
         AnimationCurve m_GridCurve = AnimationCurve.EaseInOut(0, 0, 1, 1);
 
-        public void PlayAnimation(bool forword)
+        public void PlayAnimation(bool forward)
         {
             UCoroutine.Stop(m_PlayAnimationCoroutine);
-            m_PlayAnimationCoroutine = UCoroutine.Start(Internal_PlayAnimation(forword));
+            m_PlayAnimationCoroutine = UCoroutine.Start(Internal_PlayAnimation(forward));
         }
 
         public void Show(bool value)
@@ -48,7 +48,7 @@ namespace VELNELIA.VALDEZO
             }
         }
 
-        IEnumerator Internal_PlayAnimation(bool forword)
+        IEnumerator Internal_PlayAnimation(bool forward)
         {
             gridCanvasGroup.blocksRaycasts = true;
 
@@ -56,7 +56,7 @@ namespace VELNELIA.VALDEZO
             float curAlpha = gridCanvasGroup.alpha, tgtAlpha = 1.0f;
             Vector2 curV2 = grid.spacing, tgtV2 = new Vector2(0, 0);
 
-            if (!forword)
+            if (!forward)
             {
                 tgtAlpha = 0.0f;
                 tgtV2 = new Vector2(0, -172);
@@ -74,7 +74,7 @@ namespace VELNELIA.VALDEZO
                 yield return new WaitForEndOfFrame();
             }
 
-            if (!forword)
+            if (!forward)
             {
                 gridCanvasGroup.blocksRaycasts = false;
             }

@@ -58,7 +58,7 @@ namespace VELNELIA.VALDEZO
                 {
                 }
             });
-            bt.toggle.onValueChanged.AddListener(bt.OnToggleValueCahnged);
+            bt.toggle.onValueChanged.AddListener(bt.OnToggleValueChanged);
             if (buildData.units.Count == 0 || !buildData.units.Any(u => u.rooms.Any(r => r.active)))
             {
                 bt.m_IsNull = true;
@@ -66,7 +66,7 @@ namespace VELNELIA.VALDEZO
             return bt;
         }
 
-        void OnToggleValueCahnged(bool active)
+        void OnToggleValueChanged(bool active)
         {
             playTween.Play(active);
             if (m_IsNull && active)

@@ -47,13 +47,13 @@ namespace VELNELIA.VALDEZO
             go.SetActive(true);
             clone.unitName = unitName;
             clone.data = roomData;
-            clone.toggle.onValueChanged.AddListener(clone.OnToggleValueCahnged);
+            clone.toggle.onValueChanged.AddListener(clone.OnToggleValueChanged);
             return clone;
         }
         /// <summary>
-        /// toggle value change evnet
+        /// toggle value change event
         /// </summary>
-        private void OnToggleValueCahnged(bool active)
+        private void OnToggleValueChanged(bool active)
         {
             playTween.Play(active);
             if (m_Box != null)

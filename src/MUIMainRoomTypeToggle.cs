@@ -51,7 +51,7 @@ namespace VELNELIA.VALDEZO
             go.SetActive(true);
             rtt.data = roomTypeData;
             rtt.info = info;
-            rtt.toggle.onValueChanged.AddListener(rtt.OnToggleValueCahnged);
+            rtt.toggle.onValueChanged.AddListener(rtt.OnToggleValueChanged);
 
             Manager.main.room[roomTypeData.name].typeBox.ToList().ForEach(
                 (kvp) =>
@@ -74,9 +74,9 @@ namespace VELNELIA.VALDEZO
             return rtt;
         }
         /// <summary>
-        /// toggle value change evnet
+        /// toggle value change event
         /// </summary>
-        private void OnToggleValueCahnged(bool active)
+        private void OnToggleValueChanged(bool active)
         {
             if (build != null)
             {

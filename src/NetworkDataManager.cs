@@ -61,7 +61,7 @@ namespace VELNELIA.VALDEZO {
                 Directory.CreateDirectory(cachePath);
             }
             canOfflineLoad = GetCanOffline();
-            yield return UCoroutine.Start(CheckVersionAndInternal(id));//检查网络,检查数据版本,检查完毕后检查完毕。
+            yield return UCoroutine.Start(CheckVersionAndInternet(id));//检查网络,检查数据版本,检查完毕后检查完毕。
             AssetBundleManager.Init(version);
             yield return new WaitForEndOfFrame();
         }
@@ -120,7 +120,7 @@ namespace VELNELIA.VALDEZO {
         /// 检查网络
         /// </summary>
         /// <returns>协程</returns>
-        public static IEnumerator CheckVersionAndInternal(string id) {
+        public static IEnumerator CheckVersionAndInternet(string id) {
             string configVersion = GetVersion();
             fileInfo = GetFileInfo();
             offline = true;

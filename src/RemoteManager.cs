@@ -37,9 +37,9 @@ namespace VELNELIA.VALDEZO {
 			string type = p.Substring(0, 4);
 			string identifier = p.Substring(4,10);
 			string identity = p.Substring(14,10);
-			string protocal = p.Substring(24,6);
+			string protocol = p.Substring(24,6);
 			
-			switch (protocal) {
+			switch (protocol) {
 			case "1000":
 			break;
 			}
